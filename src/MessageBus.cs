@@ -1,3 +1,6 @@
+using System.Threading;
+using System.Threading.Tasks;
+
 namespace Brarovo.Front.ConfigManagement.Common
 {
 	public static class MessageBus
@@ -7,8 +10,17 @@ namespace Brarovo.Front.ConfigManagement.Common
 		/// </summary>
 		public static readonly MessageBusFactory Factory = new MessageBusFactory();
 
-		public class MessageBusFactory
+		public class MessageBusFactory : IConfigurationServiceClientFactory
 		{
+			/// <summary>
+			/// The bus that clients are created on; set by the program that owns the transport.
+			/// </summary>
+			public IMessageBus Bus { get; set; }
+
+			public Task<IConfigurationServiceClient> CreateClientAsync(CancellationToken token)
+			{
+				return Task.Run<IConfigurationServiceClient>(() => new MessageBusConfigurationServiceClient(this.Bus), token);
+			}
 		}
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -112,6 +114,23 @@ namespace Brarovo.Front.ConfigManagement.Common.Tests
 			client.Dispose();
 			bus.Publish(new PushPluginConfigurationMessage { ModuleId = 7 });
 			Assert.Equal(1, calls);
+		}
+
+		[Fact]
+		public async Task FactoryCreatesClientsOnItsBusUnlessCancelled()
+		{
+			var bus = new InMemoryMessageBus();
+			MessageBus.Factory.Bus = bus;
+			bus.Subscribe<GetPluginConfigurationMessage>(m => bus.Publish(new PushPluginConfigurationMessage { ModuleId = m.ModuleId }));
+			var client = await MessageBus.Factory.CreateClientAsync(CancellationToken.None);
+			var received = 0;
+			client.OnUpdateSettings += (moduleId, hash, version, restart, configuration, overwriteToken) => received = moduleId;
+			client.QuerySettings(7);
+			Assert.Equal(7, received);
+
+			var cancelled = MessageBus.Factory.CreateClientAsync(new CancellationToken(true));
+			await Assert.ThrowsAnyAsync<OperationCanceledException>(() => cancelled);
+			Assert.True(cancelled.IsCanceled);
 		}
 	}
 }
