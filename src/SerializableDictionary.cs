@@ -27,7 +27,7 @@ namespace Brarovo.Front.ConfigManagement.Common
         public void ReadXml(XmlReader reader)
         {
             XmlSerializer keySerializer = new XmlSerializer(typeof(TKey));
-            XmlSerializer ValueSerializer = new XmlSerializer(typeof(TValue));
+            XmlSerializer valueSerializer = new XmlSerializer(typeof(TValue));
 
             // Capture this before Read: <Dictionary/> has no end tag, so after the single Read
             // there is nothing more to consume.
@@ -47,7 +47,7 @@ namespace Brarovo.Front.ConfigManagement.Common
                 reader.ReadEndElement();
 
                 reader.ReadStartElement("value");
-                TValue value = (TValue)ValueSerializer.Deserialize(reader);
+                TValue value = (TValue)valueSerializer.Deserialize(reader);
                 reader.ReadEndElement();
 
                 // Add throws on a duplicate key, aborting the whole read.
