@@ -79,8 +79,7 @@ namespace Brarovo.Front.ConfigManagement.Common
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("value");
-                var value = this[key];
-                valueSerializer.Serialize(writer, value);
+                valueSerializer.Serialize(writer, this[key]);
                 writer.WriteEndElement();
 
                 writer.WriteEndElement();
